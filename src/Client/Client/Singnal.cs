@@ -1,0 +1,7 @@
+namespace PojeClient
+{
+	class Signal
+	{
+		public static bool FormClosed;
+	}
+}
