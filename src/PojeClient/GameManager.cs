@@ -139,7 +139,6 @@ namespace PojeClient
             {
                 System.IO.Directory.CreateDirectory("poje_autosave");
                 DateTime dt = DateTime.Now;
-                fSGFManager.setFileName("poje_autosave\\" + dt.ToString("yyyyMMdd_HHmmss_") + SGFManager.safeName(fPlayers[0].getName()) + "_" + SGFManager.safeName(fPlayers[1].getName()) + ".sgf");
                 fSGFManager.setLimitTime(limitTime);
                 fSGFManager.initialize(300);
 
@@ -158,6 +157,7 @@ namespace PojeClient
                     fVSServer.sendOpponentName(1, nameOfPlayer1);
                     fVSServer.sendRules(firstColors);
                 }
+                fSGFManager.setFileName(System.IO.Path.Combine("poje_autosave", dt.ToString("yyyyMMdd_HHmmss_") + SGFManager.safeName(fSGFManager.getPlayerName(0)) + "_" + SGFManager.safeName(fSGFManager.getPlayerName(1)) + ".sgf"));
             }
 
             if (replayTo == 0)

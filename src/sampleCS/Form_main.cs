@@ -18,6 +18,7 @@ namespace PojeClient
 
         public Form_main() {
             InitializeComponent();
+            KeyDown += (s, e) => Form_main_PreviewKeyDown(s, new PreviewKeyDownEventArgs(e.KeyData));   // Mono は DoEvents 中に PreviewKeyDown を出さないので
         }
 
         private void Form_main_Shown(object sender, EventArgs e){
@@ -268,6 +269,7 @@ namespace PojeClient
                     return;
                 }
                 if (fVSServer.fStatus == 0) {      // connectionが受け付けられなかったとき
+                    setGameRunning(false);
                     return;
                 }
             }
