@@ -1,3 +1,4 @@
+using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
@@ -35,7 +36,11 @@ namespace PojeClient.Tests
                         received[i] = clients[i].waitUntilOpponentAction(new Action(board, 3, 4));
                     });
                     threads[i].Start();
-                    TestUtil.pumpUntil(() => server.fStatus == 2 || clients[i].getOpponentName() != null || i == 0, 5);
+                    TestUtil.pumpUntil(() =>
+                    {   // 先につないだ方が Player1
+                        TcpClient socket = TestUtil.field<TcpClient>(clients[i], "fSocket");
+                        return socket != null && socket.Connected;
+                    }, 5);
                 }
                 TestUtil.pumpUntil(() => server.fStatus == 2, 10);
                 server.listenEnd();

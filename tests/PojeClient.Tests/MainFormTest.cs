@@ -1,0 +1,171 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace PojeClient.Tests
+{
+    public class MainFormTest
+    {
+        static State stateOf(Form_main form)
+        {
+            return TestUtil.field<State>(TestUtil.field<GameManager>(form, "fGameManager"), "fState");
+        }
+
+        static int[,] stonesOf(Board board)
+        {
+            int[,] stones = new int[Settings.BoardWidth + 2, Settings.BoardHeight + 2];
+            for (int x = 0; x <= Settings.BoardWidth + 1; x++)
+                for (int y = 0; y <= Settings.BoardHeight + 1; y++)
+                    stones[x, y] = board.getStone(x, y);
+            return stones;
+        }
+
+        [Fact]
+        public void startFillsBothPlayerListsAndPreselectsAI_CF2()
+        {
+            Form_main form = TestUtil.openMainForm();
+            try
+            {
+                ComboBox p1 = TestUtil.field<ComboBox>(form, "comboBox_player1");
+                ComboBox p2 = TestUtil.field<ComboBox>(form, "comboBox_player2");
+                Assert.Equal(8, p1.Items.Count);
+                Assert.Equal(8, p2.Items.Count);
+                Assert.Equal(Settings.userName, p1.SelectedItem);
+                Assert.Equal("Network Opponent", p2.Items[0]);
+                Assert.Equal("AI_CF2", p2.SelectedItem);
+            }
+            finally
+            {
+                TestUtil.closeMainForm(form);
+            }
+        }
+
+        [Fact]
+        public void aiGamePlaysToItsEndIsPaintedSavedAndReplaysToTheSameBoards()
+        {
+            Form_main form = TestUtil.openMainForm();
+            try
+            {
+                if (Directory.Exists("poje_autosave")) Directory.Delete("poje_autosave", true);
+                TestUtil.field<ComboBox>(form, "comboBox_player1").SelectedIndex = 3;   // AI_Random
+                TestUtil.field<ComboBox>(form, "comboBox_player2").SelectedIndex = 2;   // AI_NoAttack
+                TestUtil.call(form, "mm_Start_Click", null, null);
+
+                TextBox log = TestUtil.field<TextBox>(form, "textBox_mainLog");
+                Assert.Matches("Player[12] win|Draw", log.Text);
+                string[] records = Directory.GetFiles("poje_autosave", "*_AI_Random_AI_NoAttack.sgf");
+                Assert.Single(records);
+
+                // 盤面の絵：石のある所は石の色、ない所は盤の色
+                State played = stateOf(form);
+                Bitmap picture = (Bitmap)TestUtil.field<PictureBox>(form, "picBox_board2").Image;
+                for (int x = 1; x <= Settings.BoardWidth; x++)
+                    for (int y = 1; y <= Settings.BoardHeight; y++)
+                    {
+                        int stone = played.getBoard(1).getStone(x, y);
+                        Color c = picture.GetPixel(25 * x + 12, 25 * (5 + Settings.BoardHeight - y) + 12);
+                        Color expected = (stone > 0) ? ((SolidBrush)DrawTools.colorBrushes[stone]).Color : Color.Black;
+                        Assert.Equal(expected.ToArgb(), c.ToArgb());
+                    }
+
+                // File > Load と同じ道で、自動で最後までリプレイする
+                SGFManager sgf = TestUtil.field<SGFManager>(form, "fSGFManager");
+                GameManager manager = TestUtil.field<GameManager>(form, "fGameManager");
+                Assert.True(sgf.loadFromFile(records[0], true));
+                Assert.Equal("AI_Random", sgf.getPlayerName(0));
+                manager.setPlayers(null, null);
+                TestUtil.call(form, "bt_replayauto_Click", null, null);
+                manager.executeGame(1, 0);
+                State replayed = stateOf(form);
+                Assert.Equal(played.getTurn(), replayed.getTurn());
+                for (int i = 0; i < 2; i++)
+                    Assert.Equal(stonesOf(played.getBoard(i)), stonesOf(replayed.getBoard(i)));
+            }
+            finally
+            {
+                TestUtil.closeMainForm(form);
+            }
+        }
+    
+        [Fact]
+        public void userMovesTurnsAndDropsWithKeysThenResigns()
+        {
+            Form_main form = TestUtil.openMainForm();
+            try
+            {
+                TestUtil.field<ComboBox>(form, "comboBox_player2").SelectedIndex = 3;   // AI_Random
+                // 左4回（壁で止まる）、右回転、落とす、そして降参
+                Queue<Keys> keys = new Queue<Keys>(new Keys[] { Keys.Left, Keys.Left, Keys.Left, Keys.Left, Keys.X, Keys.Space });
+                Timer timer = new Timer();
+                timer.Interval = 30;
+                timer.Tick += (s, e) =>
+                {
+                    if (form.getPushedKey() != 0) return;
+                    if (keys.Count > 0)
+                        TestUtil.call(form, "OnKeyDown", new KeyEventArgs(keys.Dequeue()));
+                    else if (stateOf(form).getTurn() == 2)
+                        TestUtil.call(form, "mm_resign_Click", null, null);
+                };
+                timer.Start();
+                TestUtil.call(form, "mm_Start_Click", null, null);
+                timer.Stop();
+
+                Board board = stateOf(form).getBoard(0);
+                int[] colors = board.getLastColors(int.MaxValue);
+                Assert.Equal(colors[0], board.getStone(1, 1));
+                Assert.Equal(colors[1], board.getStone(2, 1));
+                Assert.Equal(2, stateOf(form).getTurn());
+                Assert.Contains("Player2 win", TestUtil.field<TextBox>(form, "textBox_mainLog").Text);
+                Assert.Equal(0, form.getPushedKey());     // 次のゲームに残らない
+            }
+            finally
+            {
+                TestUtil.closeMainForm(form);
+            }
+        }
+
+        [Fact]
+        public void settingDialogOkAppliesEveryFieldAndRefusesABadNumber()
+        {
+            Form_ChangeSettings dialog = new Form_ChangeSettings();
+            string[] names = { "tb_userName", "tb_ip", "tb_port", "tb_limitTime", "tb_totalWait" };
+            string[] values = { "tester", "127.0.0.2", "12345", "3", "0" };
+            for (int i = 0; i < names.Length; i++)
+                TestUtil.field<TextBox>(dialog, names[i]).Text = values[i];
+            foreach (string name in new string[] { "cb_netLog", "cb_aiLog", "cb_startAsServer", "cb_repeatAIBattles" })
+                TestUtil.field<CheckBox>(dialog, name).Checked = true;
+            TestUtil.call(dialog, "bt_ok_Click", null, null);
+            Assert.Equal("tester", Settings.userName);
+            Assert.Equal("127.0.0.2", Settings.ConnectionIP);
+            Assert.Equal(12345, Settings.ConnectionPort);
+            Assert.Equal(3, Settings.LimitTime);
+            Assert.Equal(0, Settings.TOTALWAIT);
+            Assert.True(Settings.showingNetLog && Settings.showingAILog && Settings.enableStartAsServer && Settings.repeatAIBattles);
+
+            // 数でない欄があれば、メッセージを出して何も変えない
+            dialog = new Form_ChangeSettings();
+            TestUtil.field<TextBox>(dialog, "tb_userName").Text = "other";
+            TestUtil.field<TextBox>(dialog, "tb_port").Text = "";
+            Timer closer = new Timer();
+            closer.Interval = 100;
+            closer.Tick += (s, e) =>
+            {
+                for (int i = Application.OpenForms.Count - 1; i >= 0; i--)
+                    if (Application.OpenForms[i] != dialog) Application.OpenForms[i].Close();
+            };
+            closer.Start();
+            TestUtil.call(dialog, "bt_ok_Click", null, null);
+            closer.Stop();
+            Assert.Equal("tester", Settings.userName);
+            Assert.Equal(12345, Settings.ConnectionPort);
+
+            Settings.userName = "name";
+            Settings.ConnectionIP = "127.0.0.1";
+            Settings.ConnectionPort = 9999;
+            Settings.LimitTime = 10;
+            Settings.showingNetLog = Settings.showingAILog = Settings.enableStartAsServer = Settings.repeatAIBattles = false;
+        }
+    }
+}
