@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -89,6 +90,40 @@ namespace PojeClient.Tests
             }
         }
     
+        [Fact]
+        public void repeatedAIBattlesLogWinsAndChainsUntilStop()
+        {
+            Form_main form = TestUtil.openMainForm();
+            try
+            {
+                Settings.repeatAIBattles = true;
+                TestUtil.field<ComboBox>(form, "comboBox_player1").SelectedIndex = 4;   // AI_CF1
+                TestUtil.field<ComboBox>(form, "comboBox_player2").SelectedIndex = 3;   // AI_Random
+                TextBox log = TestUtil.field<TextBox>(form, "textBox_mainLog");
+                Timer timer = new Timer();
+                timer.Interval = 30;
+                timer.Tick += (s, e) =>
+                {   // 2ゲーム終わったら Stop
+                    if (Regex.Matches(log.Text, "Average chains").Count < 2) return;
+                    timer.Stop();
+                    TestUtil.call(form, "mm_Start_Click", null, null);
+                };
+                timer.Start();
+                TestUtil.call(form, "mm_Start_Click", null, null);
+                timer.Stop();
+
+                Assert.Matches("Player1 wins : [0-2], Player2 wins : [0-2]\n.*Average chains : player1 = [0-9.]+, player2 = [0-9.]+", log.Text);
+                Assert.Contains("Stopped", log.Text);
+                Assert.False(Settings.repeatAIBattles);
+                Assert.Equal("Start", TestUtil.field<ToolStripMenuItem>(form, "mm_Start").Text);
+            }
+            finally
+            {
+                Settings.repeatAIBattles = false;
+                TestUtil.closeMainForm(form);
+            }
+        }
+
         [Fact]
         public void userMovesTurnsAndDropsWithKeysThenResigns()
         {

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace PojeClient.Tests
@@ -7,74 +11,63 @@ namespace PojeClient.Tests
     public class NetworkTest
     {
         [Fact]
-        public void serverAndTwoClientsGoThroughStartAndOneTurn()
+        public void startAsServerRightAfterStartRelaysAGameBetweenTwoClients()
         {
-            Form_main form = TestUtil.openMainForm();
+            Form_main server = TestUtil.openMainForm();
             try
             {
                 Settings.ConnectionPort = 19999;
                 Settings.LimitTime = 7;
-                VSServer server = new VSServer();
-                server.listenStart();
-                Assert.Equal(1, server.fStatus);
-
                 Player_PTP[] clients = { new Player_PTP(), new Player_PTP() };
+                string[] names = { "AI_Random", "AI_NoAttack" };
                 int[][] firstColors = new int[2][];
                 Action[] received = new Action[2];
-                Thread[] threads = new Thread[2];
+                List<Exception> errors = new List<Exception>();
                 for (int c = 0; c < 2; c++)
                 {
                     int i = c;
-                    threads[i] = new Thread(() =>
-                    {
+                    new Thread(() => TestUtil.catchInto(errors, () =>
+                    {   // サーバーが待ち受けてから、Player1 になる方が先につなぐ
+                        TestUtil.pumpUntil(() =>
+                        {
+                            VSServer vs = TestUtil.field<VSServer>(server, "fVSServer");
+                            return vs != null && vs.fStatus == 1 && (i == 0 || TestUtil.field<TcpClient[]>(vs, "fClients")[0] != null);
+                        }, 20);
                         Assert.True(clients[i].connect());
-                        firstColors[i] = clients[i].waitUntilGetFirstStones("client" + (i + 1));
+                        firstColors[i] = clients[i].waitUntilGetFirstStones(names[i]);
                         clients[i].sendStatus(new string[] { "ready", "ready" });
                         Board board = new Board();
                         board.initialize(firstColors[i]);
-                        clients[i].sendAction(new Action(i + 1, 0, board, 1, 2));
-                        received[i] = clients[i].waitUntilOpponentAction(new Action(board, 3, 4));
-                    });
-                    threads[i].Start();
-                    TestUtil.pumpUntil(() =>
-                    {   // 先につないだ方が Player1
-                        TcpClient socket = TestUtil.field<TcpClient>(clients[i], "fSocket");
-                        return socket != null && socket.Connected;
-                    }, 5);
+                        if (i == 0)
+                            clients[i].sendSpecialAction(Action.RESIGN);
+                        else
+                            clients[i].sendAction(new Action(2, 0, board, firstColors[i][0], firstColors[i][1]));
+                        received[i] = clients[i].waitUntilOpponentAction(new Action(board, firstColors[i][0], firstColors[i][1]));
+                        clients[i].waitGameOver();
+                        clients[i].waitForBeingClosed();
+                    })).Start();
                 }
-                TestUtil.pumpUntil(() => server.fStatus == 2, 10);
-                server.listenEnd();
+                Settings.enableStartAsServer = true;
+                TestUtil.call(server, "mm_startAsServer_Click", null, null);
+                TestUtil.pumpUntil(() => (received[0] != null && received[1] != null) || errors.Count > 0, 10);
+                Assert.Empty(errors);
 
-                Assert.Equal("client1", server.askPlayerName(0));
-                Assert.Equal("client2", server.askPlayerName(1));
-                server.sendOpponentName(0, "client2");
-                server.sendOpponentName(1, "client1");
-                server.sendRules(new int[] { 1, 2, 3, 4, 1, 2 });
-                server.askStatus(new string[] { "ready", "ready" });
-
-                State state = new State();
-                state.initialize(new int[] { 1, 2, 3, 4, 1, 2 });
-                Action[][] actions = new Action[2][];
-                for (int i = 0; i < 2; i++)
-                    actions[i] = new Action[] { new Action(state.getBoard(i), 1, 2) };
-                server.askActions(new bool[] { true, true }, actions);
-                TestUtil.pumpUntil(() => !threads[0].IsAlive && !threads[1].IsAlive, 10);
-                server.closeConnection();
-
-                Assert.Equal("client2", clients[0].getOpponentName());
-                Assert.Equal("client1", clients[1].getOpponentName());
+                Assert.Equal("AI_NoAttack", clients[0].getOpponentName());
+                Assert.Equal("AI_Random", clients[1].getOpponentName());
                 Assert.Equal(7, Settings.LimitTime);
-                Assert.Equal(new int[] { 1, 2, 3, 4, 1, 2 }, firstColors[0]);
-                Assert.Equal(new int[] { 1, 2, 3, 4, 1, 2 }, firstColors[1]);
-                Assert.Equal(1, actions[0][0].getX());
-                Assert.Equal(2, actions[1][0].getX());
-                Assert.Equal(0, actions[1][0].getR());
-                Assert.Equal(2, received[0].getX());     // client1 は client2 の手を受け取る
-                Assert.Equal(1, received[1].getX());
+                Assert.Equal(6, firstColors[0].Length);
+                Assert.Equal(firstColors[0], firstColors[1]);
+                Assert.Equal(2, received[0].getX());                  // Player1 は Player2 の手を受け取る
+                Assert.Equal(Action.RESIGN, received[1].getValue());  // Player2 は Player1 の降参を受け取る
+                Assert.Contains("Player2 win", TestUtil.field<TextBox>(server, "textBox_mainLog").Text);
+                string record = File.ReadAllText(TestUtil.field<string>(TestUtil.field<SGFManager>(server, "fSGFManager"), "fFileName"));
+                Assert.Contains("PB[AI_Random]PW[AI_NoAttack]", record);
             }
             finally
             {
-                TestUtil.closeMainForm(form);
+                TestUtil.closeMainForm(server);
+                Settings.enableStartAsServer = false;
+                Settings.LimitTime = 10;
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -40,6 +41,19 @@ namespace PojeClient.Tests
         public static void call(object o, string name, params object[] args)
         {
             o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+        }
+
+        // 別スレッドの例外はテストの外に出さずに集める
+        public static void catchInto(List<Exception> errors, System.Action body)
+        {
+            try
+            {
+                body();
+            }
+            catch (Exception e)
+            {
+                lock (errors) errors.Add(e);
+            }
         }
 
         public static void pumpUntil(Func<bool> done, int seconds)
