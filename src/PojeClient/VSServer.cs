@@ -142,6 +142,8 @@ namespace PojeClient
                 if (!need[i])
                     continue;
                 moves[i] = ask(i, "genmove");
+                if (moves[i].Length == 0)
+                    moves[i] = "" + Action.STOP;    // 答えがない（接続が切れた、窓を閉じた）ときは中止
                 if (moves[i].StartsWith("-"))
                 {
                     actions[i][0] = new Action(Int32.Parse(moves[i]));

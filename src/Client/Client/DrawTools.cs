@@ -77,7 +77,7 @@ namespace PojeClient
 		
 		public static void delStone(Graphics g, int gx, int gy)
 		{
-			g.FillRectangle(colorBrushes[0], gx+1, gy, stoneSize-1, stoneSize);
+			g.FillRectangle(colorBrushes[0], gx, gy, stoneSize, stoneSize);
 		}
 
 		public static void delStoneFromBoard(Graphics g, int x, int y)
