@@ -104,6 +104,7 @@ namespace PojeClient
             }
 
             string[] divided = allLines.Split(';');
+            if (divided.Length < 2 || searchOne(divided[1], "SZ").IndexOf("x") <= 0) return false;   // SZ[幅x高さ] の無いものは棋譜でない
 
             if (showlog)
             {
@@ -130,7 +131,7 @@ namespace PojeClient
 
             fColors1 = new List<int>();
             fColors2 = new List<int>();
-            fMoves = new string[divided.Length + 10];
+            initialize(Math.Max(divided.Length, Settings.DrawTurn));   // 続きの対戦でも最後まで入る
 
             // 各ターン
             // 先頭の2つは項目なのでスキップ

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
@@ -21,6 +22,16 @@ namespace PojeClient.Tests
                 for (int y = 0; y <= Settings.BoardHeight + 1; y++)
                     stones[x, y] = board.getStone(x, y);
             return stones;
+        }
+
+        // 最上段（お邪魔の予告欄）に何も描かれていないか
+        static bool jamRowIsEmpty(Form_main form, string pictureBox)
+        {
+            Bitmap picture = (Bitmap)TestUtil.field<PictureBox>(form, pictureBox).Image;
+            for (int x = 0; x < picture.Width; x++)
+                for (int y = 0; y < 25; y++)
+                    if (picture.GetPixel(x, y).ToArgb() != Color.Black.ToArgb()) return false;
+            return true;
         }
 
         [Fact]
@@ -71,21 +82,75 @@ namespace PojeClient.Tests
                         Assert.Equal(expected.ToArgb(), c.ToArgb());
                     }
 
-                // File > Load と同じ道で、自動で最後までリプレイする
-                SGFManager sgf = TestUtil.field<SGFManager>(form, "fSGFManager");
+                // お邪魔の予告が残ったまま終わったことにする
                 GameManager manager = TestUtil.field<GameManager>(form, "fGameManager");
+                played.getBoard(1).getJamInfo().addJam(27);
+                TestUtil.field<BoardPainter[]>(manager, "fPainters")[1].showJamsStock();
+                Assert.False(jamRowIsEmpty(form, "picBox_board2"));
+
+                // File > Load と同じ道で、最初の手番では予告が消えていることを見てから、自動で最後までリプレイする
+                SGFManager sgf = TestUtil.field<SGFManager>(form, "fSGFManager");
                 Assert.True(sgf.loadFromFile(records[0], true));
                 Assert.Equal("AI_Random", sgf.getPlayerName(0));
                 manager.setPlayers(null, null);
-                TestUtil.call(form, "bt_replayauto_Click", null, null);
+                bool? emptyAtFirstTurn = null;
+                Timer timer = new Timer();
+                timer.Interval = 30;
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    emptyAtFirstTurn = jamRowIsEmpty(form, "picBox_board2");
+                    TestUtil.call(form, "bt_replayauto_Click", null, null);
+                };
+                timer.Start();
                 manager.executeGame(1, 0);
+                Assert.True(emptyAtFirstTurn);
                 State replayed = stateOf(form);
                 Assert.Equal(played.getTurn(), replayed.getTurn());
                 for (int i = 0; i < 2; i++)
                     Assert.Equal(stonesOf(played.getBoard(i)), stonesOf(replayed.getBoard(i)));
+
+                // リプレイの後の Save As：手はすべて書かれる
+                string copy = Path.GetTempFileName();
+                sgf.setFileName(copy);
+                sgf.saveToFile();
+                string[] original = File.ReadAllLines(records[0]);
+                string[] saved = File.ReadAllLines(copy);
+                File.Delete(copy);
+                Assert.Equal(original.Skip(3), saved.Skip(3));
             }
             finally
             {
+                TestUtil.closeMainForm(form);
+            }
+        }
+
+        [Fact]
+        public void shortRecordContinuedFromItsFirstTurnPlaysToTheEndAndANonRecordIsRefused()
+        {
+            Form_main form = TestUtil.openMainForm();
+            string file = Path.GetTempFileName();
+            try
+            {
+                // 2ターン目に降参したゲームの棋譜
+                File.WriteAllText(file, "(;FF[4]CA[UTF-8]GM[-1]SZ[6x13]TM[10]\nRU[c=4,v=4,x=3,default]\nPB[name]PW[AI_Random]RE[Player2win];\n"
+                    + "B[1R44]W[2R44];\nB[__41]W[__41];\nB[__12]W[__12];\nB[__33]W[__33];\n)\n");
+                SGFManager sgf = TestUtil.field<SGFManager>(form, "fSGFManager");
+                GameManager manager = TestUtil.field<GameManager>(form, "fGameManager");
+                Assert.True(sgf.loadFromFile(file, true));
+                TestUtil.field<ComboBox>(form, "comboBox_player1").SelectedIndex = 3;   // AI_Random
+                TestUtil.field<ComboBox>(form, "comboBox_player2").SelectedIndex = 2;   // AI_NoAttack
+                manager.setPlayers(null, null);
+                TestUtil.call(form, "bt_replaytouch_Click", null, null);   // ここから（1ターン目）
+                Assert.NotEqual(GameManager.RESULT_STOPPED, manager.executeGame(1, 0));
+                Assert.True(stateOf(form).getTurn() > sgf.getLastTurn() + 10);
+
+                File.WriteAllText(file, "hello\n");
+                Assert.False(sgf.loadFromFile(file, true));
+            }
+            finally
+            {
+                File.Delete(file);
                 TestUtil.closeMainForm(form);
             }
         }

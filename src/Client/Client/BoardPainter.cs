@@ -48,7 +48,7 @@ namespace PojeClient
 					}
 				}
 			}
-			fBoardBox.Refresh();
+			showJamsStock();	// 最上段はこの盤のお邪魔予告（Refresh もする）
 		}
 
 		public void showNext()
