@@ -404,10 +404,15 @@ namespace PojeClient
                     }
                 }
 
-                if (fOwnerForm.getPushedKey() == -2)
+                if (fOwnerForm.getPushedKey() == -2 && (playType != PLAYTYPE_NORMAL || !fIsPTP[1] || stateOfPlayer[0].Equals("ready")))   // 通信対戦の連鎖中は次の手番で止める
                 {
                     fOwnerForm.clearPushedKey();
                     Settings.repeatAIBattles = false;
+                    if (playType == PLAYTYPE_NORMAL && fIsPTP[1])
+                    {   // サーバーに中止を伝え、相手の手を受け取ってから終わる
+                        ((Player_PTP)fPlayers[1]).sendSpecialAction(-2);
+                        ((Player_PTP)fPlayers[1]).waitUntilOpponentAction(actions[1][0]);
+                    }
                     return endGame(playType, RESULT_STOPPED, isChangedFromReplay);
                 }
 
@@ -487,7 +492,7 @@ namespace PojeClient
                                 ((Player_PTP)fPlayers[1]).sendSpecialAction(-1);
                                 stateOfPlayer[0] = "end";
                             }
-                            else if (actions[0][0].getValue() != -1) {
+                            else if (actions[0][0].getValue() >= 0) {  // 中止(-2)は送信済み
                                 if (!actions[0][0].isLegal()) {
                                     actions[0][0] = boards[0].getPossibleActions()[0];
                                 }

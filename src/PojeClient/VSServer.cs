@@ -198,6 +198,8 @@ namespace PojeClient
                         int n = client.GetStream().Read(rbuf, 0, rbuf.Length);
                         fRestStrings[index] += Encoding.UTF8.GetString(rbuf, 0, n);
                     }
+                    else if (client.Client.Poll(0, SelectMode.SelectRead) && client.Available == 0)
+                        return "";      // 答えの前に接続が切れた
                 }
             }
             catch (Exception e)
