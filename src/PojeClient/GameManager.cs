@@ -404,11 +404,12 @@ namespace PojeClient
                     }
                 }
 
-                if (fOwnerForm.getPushedKey() == -2 && (playType != PLAYTYPE_NORMAL || !fIsPTP[1] || stateOfPlayer[0].Equals("ready")))   // 通信対戦の連鎖中は次の手番で止める
+                bool isNetworkGame = (playType == PLAYTYPE_NORMAL && fIsPTP[1]);
+                if (fOwnerForm.getPushedKey() == -2 && (!isNetworkGame || stateOfPlayer[0].Equals("ready")))   // 通信対戦の連鎖中は次の手番で止める
                 {
                     fOwnerForm.clearPushedKey();
                     Settings.repeatAIBattles = false;
-                    if (playType == PLAYTYPE_NORMAL && fIsPTP[1])
+                    if (isNetworkGame)
                     {   // サーバーに中止を伝え、相手の手を受け取ってから終わる
                         ((Player_PTP)fPlayers[1]).sendSpecialAction(-2);
                         ((Player_PTP)fPlayers[1]).waitUntilOpponentAction(actions[1][0]);
