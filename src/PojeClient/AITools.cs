@@ -24,9 +24,9 @@ namespace PojeClient
 				board = new Board(board);
 			}
 			// 最初に落とす
-			List<Point> vanishPoints = board.transit1_ActionDrop(action);
+			List<Point> droppedPoints = board.transit1_ActionDrop(action);
 			// 消えなかったらここで終わり
-			int vanishBlockCount = board.transit2_calcVanishPoints(vanishPoints);
+			int vanishBlockCount = board.transit2_calcVanishPoints(droppedPoints);
 			if (vanishBlockCount == 0) {
 				board.pushNextColors(new int[] { col1, col2 });
 				return new AITool_Result(false, 0, 0, 0, action, board);
@@ -39,8 +39,8 @@ namespace PojeClient
 				jamVanishCount += board.getVanishPoints().Count - vanishBlockCount;
 				gain += JamInfo.getGainJamCount(chain, vanishBlockCount);
 				board.transit3_Vanish();
-				vanishPoints = board.transit1_ChainDrop();
-				vanishBlockCount = board.transit2_calcVanishPoints(vanishPoints);
+				droppedPoints = board.transit1_ChainDrop();
+				vanishBlockCount = board.transit2_calcVanishPoints(droppedPoints);
 				if (vanishBlockCount == 0)
 					break;
 			}
@@ -62,39 +62,39 @@ namespace PojeClient
 		/// <returns></returns>
 		public static AITool_Result calcBestAttackAction(Board board, List<Action> actions, int restTurn)
 		{
-			AITool_Result highBoard = null;
+			AITool_Result bestResult = null;
 
 			if (restTurn == 1) {
 				//次のターンで自分が打った時の攻撃力
 				foreach (Action a in actions) {
-					AITool_Result newBoard = calcTotalGain(board, a, false);
-					if (highBoard == null) {
-						highBoard = newBoard;
+					AITool_Result result = calcTotalGain(board, a, false);
+					if (bestResult == null) {
+						bestResult = result;
 					} else {
-						if (newBoard.Gain > highBoard.Gain) {
-							highBoard = newBoard;
+						if (result.Gain > bestResult.Gain) {
+							bestResult = result;
 						}
 					}
 				}
 			} else {
 				foreach (Action a in actions) {
-					AITool_Result newBoard = calcTotalGain(board, a, false);
+					AITool_Result result = calcTotalGain(board, a, false);
 					//消えず、次に打てる手がある時はさらに先を読む
-					if (!newBoard.IsVanish && newBoard.NextBoard.createPossibleActions().Count != 0) {
-						newBoard = calcBestAttackAction(newBoard.NextBoard, newBoard.NextBoard.getPossibleActions(), restTurn - 1);
-						newBoard.Action = a;
+					if (!result.IsVanish && result.NextBoard.createPossibleActions().Count != 0) {
+						result = calcBestAttackAction(result.NextBoard, result.NextBoard.getPossibleActions(), restTurn - 1);
+						result.Action = a;
 					}
-					if (highBoard == null) {
-						highBoard = newBoard;
+					if (bestResult == null) {
+						bestResult = result;
 					} else {
 						//そこから打つ手の中で最もgainが大きい手を選択
-						if (newBoard.Gain > highBoard.Gain) {
-							highBoard = newBoard;
+						if (result.Gain > bestResult.Gain) {
+							bestResult = result;
 						}
 					}
 				}
 			}
-			return highBoard;
+			return bestResult;
 		}
 		/// <summary>
 		/// 相手に落とせる最大のジャム量と落ちるまでの時間を算出します。
@@ -108,8 +108,8 @@ namespace PojeClient
 			Board cBoard = new Board(srcBoard);
 			//相手が落とせる連鎖数と落ちるターン数を算出、
 			while (true) {
-				List<Point> vanishPoints = cBoard.transit1_ChainDrop();
-				int vanishBlockCount = cBoard.transit2_calcVanishPoints(vanishPoints);
+				List<Point> droppedPoints = cBoard.transit1_ChainDrop();
+				int vanishBlockCount = cBoard.transit2_calcVanishPoints(droppedPoints);
 				if (vanishBlockCount == 0) {
 					result.setJamTurn(turn + 2);
 					break;

@@ -61,7 +61,7 @@ namespace PojeClient
 
             int maxScore = -10000;
 
-            Action Act = null;
+            Action bestAction = null;
 
             foreach (Action act in possibleActions)
             {
@@ -86,11 +86,11 @@ namespace PojeClient
                 if (score > maxScore)
                 {
                     maxScore = score;
-                    Act = act;
+                    bestAction = act;
                 }
             }
 
-            fAnswerBox[0] = Act;
+            fAnswerBox[0] = bestAction;
         }
     }
 }

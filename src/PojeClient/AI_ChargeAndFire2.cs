@@ -56,7 +56,7 @@ namespace PojeClient
             }
 
             int maxScore = int.MinValue;
-            Action Act = null;
+            Action bestAction = null;
 
             foreach (Action act in possibleActions)
             {
@@ -83,11 +83,11 @@ namespace PojeClient
                 if (score > maxScore)
                 {
                     maxScore = score;
-                    Act = act;
+                    bestAction = act;
                 }
             }
 
-            fAnswerBox[0] = Act;
+            fAnswerBox[0] = bestAction;
         }
     }
 }

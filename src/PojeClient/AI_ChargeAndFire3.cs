@@ -67,10 +67,10 @@ namespace PojeClient
 
             if (chainLimit <= 3)
             {
-                AITool_Result calcTmp = AITools.calcBestAttackAction(board, possibleActions, chainLimit);
-                if (calcTmp.Gain + calcTmp.JamVanishCount > 0)
+                AITool_Result bestAttack = AITools.calcBestAttackAction(board, possibleActions, chainLimit);
+                if (bestAttack.Gain + bestAttack.JamVanishCount > 0)
                 {
-                    fAnswerBox[0] = calcTmp.Action;
+                    fAnswerBox[0] = bestAttack.Action;
                     return;
                 }
                 else
@@ -81,7 +81,7 @@ namespace PojeClient
             }
 
             int maxScore = int.MinValue;
-            Action Act = null;
+            Action bestAction = null;
             foreach (Action act in possibleActions)
             {
                 AITool_Result totalGain = AITools.calcTotalGain(board, act, false);
@@ -104,11 +104,11 @@ namespace PojeClient
                 if (score > maxScore)
                 {
                     maxScore = score;
-                    Act = act;
+                    bestAction = act;
                 }
             }
             Logger.ailog("CaF3 : potential =" + (maxScore / 200));
-            fAnswerBox[0] = Act;
+            fAnswerBox[0] = bestAction;
         }
     }
 }

@@ -76,11 +76,11 @@ namespace PojeClient
 
             if (chainLimit <= 3)
             {
-                AITool_Result calcTmp = AITools.calcBestAttackAction(board, fPossibleActions, chainLimit);
-                if (calcTmp.Gain + calcTmp.JamVanishCount > 0)
+                AITool_Result bestAttack = AITools.calcBestAttackAction(board, fPossibleActions, chainLimit);
+                if (bestAttack.Gain + bestAttack.JamVanishCount > 0)
                 {
-                    fAnswerBox[0] = calcTmp.Action;
-                    Logger.ailog("CaF4 : reaction = " + calcTmp.Gain + " enemy's attack=" + fHisAttack.getTotalCount());
+                    fAnswerBox[0] = bestAttack.Action;
+                    Logger.ailog("CaF4 : reaction = " + bestAttack.Gain + " enemy's attack=" + fHisAttack.getTotalCount());
                     return;
                 }
                 else
@@ -120,19 +120,19 @@ namespace PojeClient
             Action a = fPossibleActions[(int)actionIndex];
             int score;
 
-            AITool_Result TotalGainResult = AITools.calcTotalGain(fTempBoard, a, false);
-            Board boardTmp = TotalGainResult.NextBoard;
-            if (TotalGainResult.IsVanish)
+            AITool_Result totalGain = AITools.calcTotalGain(fTempBoard, a, false);
+            Board boardTmp = totalGain.NextBoard;
+            if (totalGain.IsVanish)
             {
-                score = -TotalGainResult.Gain;
-                if (TotalGainResult.Gain > 450)
+                score = -totalGain.Gain;
+                if (totalGain.Gain > 450)
                 {
-                    score = 1000 * TotalGainResult.Gain;
-                    fSummary[(int)actionIndex] = "Enough = " + TotalGainResult.Gain;
+                    score = 1000 * totalGain.Gain;
+                    fSummary[(int)actionIndex] = "Enough = " + totalGain.Gain;
                 }
-                if (TotalGainResult.Gain < fHisAttack.getTotalCount())
+                if (totalGain.Gain < fHisAttack.getTotalCount())
                 {
-                    score = -TotalGainResult.Gain;
+                    score = -totalGain.Gain;
                 }
                 //消せればスコア順に消す。ただし強い攻撃を誘引する行動は避ける。
             }
@@ -142,9 +142,9 @@ namespace PojeClient
                 for (int i = 1; i <= 4; i++)
                 {
                     boardTmp.setNextColor(i, 4);
-                    AITool_Result calcTmp = AITools.calcBestAttackAction(boardTmp, boardTmp.createPossibleActions(), 3);
-                    if (calcTmp.Gain > potential)
-                        potential = calcTmp.Gain;
+                    AITool_Result bestAttack = AITools.calcBestAttackAction(boardTmp, boardTmp.createPossibleActions(), 3);
+                    if (bestAttack.Gain > potential)
+                        potential = bestAttack.Gain;
                 }
                 score = fRand.Next(100) + 70 * AITools.evalBoard(boardTmp) + 200 * potential;
                 fSummary[(int)actionIndex] = "potential = " + potential;

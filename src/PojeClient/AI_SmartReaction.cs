@@ -17,7 +17,7 @@ namespace PojeClient
 
         //通常の攻勢発火（10,000＋）、整理に出る場合（8,500＋）
         private const int MARGIN_NORMALPOTENTIAL = 10000;
-        private const int MARGIN_NORMALPOTENTIAL_CLEARNING = 8500;
+        private const int MARGIN_NORMALPOTENTIAL_CLEANING = 8500;
 
         //潜在的に数が増えている場合（0＋）
         private const int MARGIN_NOVANISH = 0;
@@ -334,7 +334,7 @@ namespace PojeClient
                 }
                 else
                 {
-                    int testRes = MARGIN_NORMALPOTENTIAL_CLEARNING + fRand.Next(150) + result2.Gain * 95;
+                    int testRes = MARGIN_NORMALPOTENTIAL_CLEANING + fRand.Next(150) + result2.Gain * 95;
                     if (currentBest < testRes)
                     {
                         fSummary[actionIndex] = "Cleaning = " + result1.Gain + ", potential keep = " + result2.Gain;

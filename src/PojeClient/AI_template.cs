@@ -44,12 +44,12 @@ namespace PojeClient
             List<Action> actions = my.createPossibleActions();
 
             // 打てる手の一覧を評価
-            int m = AITools.getRestCount(my);
+            int restCount = AITools.getRestCount(my);
             JamInfo hisAttack = AITools.calcOpponentsAttack(op, my.getJamInfo(), s.getTurn());
             hisAttack.deleteJam(op.getJamInfo().getTotalCount());
-            int hatk = hisAttack.getTotalCount();
-            int hatk_t = hisAttack.getCountTill(s.getTurn() + 1);
-            if (hatk_t > 10)
+            int hisAttackTotal = hisAttack.getTotalCount();
+            int hisAttackNextTurn = hisAttack.getCountTill(s.getTurn() + 1);
+            if (hisAttackNextTurn > 10)
             {
                 AITool_Result actResult = AITools.calcBestAttackAction(my, actions, 1);
                 if (actResult.Gain + actResult.JamVanishCount > 0)

@@ -238,7 +238,7 @@ namespace PojeClient
 		
 		public List<Point> transit1_ActionDrop(Action a)
 		{
-			List<Point> dropedPoints = new List<Point>();
+			List<Point> droppedPoints = new List<Point>();
 			Point[] drop = a.getDropPoints();
 			
 			for(int i=0; i<drop.Length; i++)
@@ -250,10 +250,10 @@ namespace PojeClient
 				{
 					fStones[x,y] = a.getColor(i);
 					fHeights[x]++;
-					dropedPoints.Add(new Point(x,y));
+					droppedPoints.Add(new Point(x,y));
 				}
 			}
-			return dropedPoints;
+			return droppedPoints;
 		}
 		
 		public List<Point> transit1_ChainDrop()

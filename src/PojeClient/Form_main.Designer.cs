@@ -237,7 +237,7 @@ namespace PojeClient
             this.bt_replaystop.TabIndex = 11;
             this.bt_replaystop.Text = "||";
             this.bt_replaystop.UseVisualStyleBackColor = true;
-            this.bt_replaystop.Click += new System.EventHandler(this.bt_repaystop_Click);
+            this.bt_replaystop.Click += new System.EventHandler(this.bt_replaystop_Click);
             // 
             // bt_replaynext
             // 

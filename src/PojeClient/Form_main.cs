@@ -305,7 +305,7 @@ namespace PojeClient
             Settings.REPLAYWAIT = int.Parse(CoB_replaySec.Text);
         }
 
-        private void bt_repaystop_Click(object sender, EventArgs e)
+        private void bt_replaystop_Click(object sender, EventArgs e)
         {
             fPushedKey = 10;
             bt_replayauto.Enabled = true;

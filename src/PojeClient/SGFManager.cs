@@ -186,9 +186,9 @@ namespace PojeClient
             }
 
             int x = int.Parse(str);
-            string reversestr = fMoves[turn].Substring(playerIdx * 7 + 3, 1);
-            int revnum = Action.StrToIntR(reversestr);
-            return new Point(x, revnum);
+            string rotateStr = fMoves[turn].Substring(playerIdx * 7 + 3, 1);
+            int rotate = Action.StrToIntR(rotateStr);
+            return new Point(x, rotate);
         }
 
         /// <summary>
