@@ -139,7 +139,7 @@ namespace PojeClient
             else
             {
                 int potential = 0;
-                for (int i = 1; i <= 4; i++)
+                for (int i = 1; i <= Settings.NumColor; i++)
                 {
                     boardTmp.setNextColor(i, 4);
                     AITool_Result bestAttack = AITools.calcBestAttackAction(boardTmp, boardTmp.createPossibleActions(), 3);

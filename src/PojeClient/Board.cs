@@ -351,7 +351,7 @@ namespace PojeClient
 				{
 					if(fStones[i,j] > 0)
 					{
-						if(connectCount[i,j] >= 4)
+						if(connectCount[i,j] >= Settings.NumVanish)
 						{
 							fVanishPoints.Add(new Point(i,j));
 							fVanishColorStonesCount ++;
@@ -361,7 +361,7 @@ namespace PojeClient
 						for(int p=0; p<=3; p++)
 						{
 							if(connectCount[i + Settings.RotateX[p],
-							                j + Settings.RotateY[p]] >= 4)
+							                j + Settings.RotateY[p]] >= Settings.NumVanish)
 							{
 								fVanishPoints.Add(new Point(i,j));
 								break;

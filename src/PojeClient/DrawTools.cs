@@ -30,7 +30,7 @@ namespace PojeClient
 			if(color == -1){
 				g.DrawEllipse(Pens.Silver, gx + 1, gy + 1, 23 , 23);
 			}else{
-				g.FillEllipse(colorBrushes[color],gx, gy, stoneSize-0, stoneSize-0);
+				g.FillEllipse(colorBrushes[color],gx, gy, stoneSize, stoneSize);
 			}
 		}
 		

@@ -92,7 +92,7 @@ namespace PojeClient
                     if ((!Settings.repeatAIBattles) || (comboBox_player1.SelectedIndex == 0)) {
                         break;
                     }
-                    if (fPushedKey == -2) {
+                    if (fPushedKey == Action.STOP) {
                         fPushedKey = 0;
                         break;
                     }
@@ -100,8 +100,8 @@ namespace PojeClient
                         break;
                     }
 
-                    if (r == 1) winner1++;
-                    if (r == 2) winner2++;
+                    if (r == GameManager.RESULT_WIN1) winner1++;
+                    if (r == GameManager.RESULT_WIN2) winner2++;
                     Logger.log("Player1 wins : " + winner1 + ", Player2 wins : " + winner2);
 
                     count++;
@@ -111,7 +111,7 @@ namespace PojeClient
                 }
                 setGameRunning(false);
             } else {
-                fPushedKey = -2;          // stopボタン
+                fPushedKey = Action.STOP;          // stopボタン
             }
         }
 
@@ -163,7 +163,7 @@ namespace PojeClient
                     enableReplayButtons(true);            // ボタン類を有効にして使えるようにする
                     bt_replaystop.Enabled = false;
                     int r = fGameManager.executeGame(1, 0);
-                    while (r == 4) {              // 戻って放流するとき
+                    while (r == GameManager.RESULT_FASTREPLAY) {              // 戻って放流するとき
                         Settings.TOTALWAITtemp = Settings.TOTALWAIT;      //調整@ここみなおした
                         Settings.TOTALWAIT = 0;
                         fSGFManager.loadFromFile(openDialog.FileName, false);
@@ -181,7 +181,7 @@ namespace PojeClient
         }
 
         private void mm_resign_Click(object sender, EventArgs e) {
-            fPushedKey = -1;               // 降参ボタン
+            fPushedKey = Action.RESIGN;               // 降参ボタン
         }
 
         public int getPushedKey() {
@@ -259,7 +259,7 @@ namespace PojeClient
             while (fVSServer.fStatus != 2) {
                 System.Threading.Thread.Sleep(50);
                 Application.DoEvents();         // メッセージキューの応答停止を防ぐ
-                if (fPushedKey == -2) {         // stopのパクリ
+                if (fPushedKey == Action.STOP) {         // stopのパクリ
                     fPushedKey = 0;
                     fVSServer.listenEnd();
                     fVSServer.closeConnection();

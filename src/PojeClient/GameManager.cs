@@ -140,7 +140,7 @@ namespace PojeClient
                 System.IO.Directory.CreateDirectory("poje_autosave");
                 DateTime dt = DateTime.Now;
                 fSGFManager.setLimitTime(limitTime);
-                fSGFManager.initialize(300);
+                fSGFManager.initialize(Settings.DrawTurn);
 
                 if (playType == PLAYTYPE_NORMAL)
                 {
@@ -179,7 +179,7 @@ namespace PojeClient
                 fState.incTurn();
                 fLb_Turn.Text = "Turn = " + fState.getTurn();
 
-                if (fState.getTurn() > 300)
+                if (fState.getTurn() > Settings.DrawTurn)
                 {
                     stateOfPlayer[0] = "end";
                     stateOfPlayer[1] = "end";
@@ -225,7 +225,7 @@ namespace PojeClient
 
                 if (stateOfPlayer[0].Equals("end") || stateOfPlayer[1].Equals("end"))
                 {
-                    int resultValue = 0;
+                    int resultValue = RESULT_DRAW;
                     if (!stateOfPlayer[0].Equals("end"))
                         resultValue = RESULT_WIN1; //set to 1
                     if (!stateOfPlayer[1].Equals("end"))
@@ -336,7 +336,7 @@ namespace PojeClient
                         {
                             return RESULT_STOPPED;
                         }
-                        if (fOwnerForm.getPushedKey() == -2)
+                        if (fOwnerForm.getPushedKey() == Action.STOP)
                             break;
                         if (fOwnerForm.getPushedKey() == 11)
                         {
@@ -405,13 +405,13 @@ namespace PojeClient
                 }
 
                 bool isNetworkGame = (playType == PLAYTYPE_NORMAL && fIsPTP[1]);
-                if (fOwnerForm.getPushedKey() == -2 && (!isNetworkGame || stateOfPlayer[0].Equals("ready")))   // 通信対戦の連鎖中は次の手番で止める
+                if (fOwnerForm.getPushedKey() == Action.STOP && (!isNetworkGame || stateOfPlayer[0].Equals("ready")))   // 通信対戦の連鎖中は次の手番で止める
                 {
                     fOwnerForm.clearPushedKey();
                     Settings.repeatAIBattles = false;
                     if (isNetworkGame)
                     {   // サーバーに中止を伝え、相手の手を受け取ってから終わる
-                        ((Player_PTP)fPlayers[1]).sendSpecialAction(-2);
+                        ((Player_PTP)fPlayers[1]).sendSpecialAction(Action.STOP);
                         ((Player_PTP)fPlayers[1]).waitUntilOpponentAction(actions[1][0]);
                     }
                     return endGame(playType, RESULT_STOPPED, isChangedFromReplay);
@@ -436,19 +436,19 @@ namespace PojeClient
                         {
                             return RESULT_STOPPED;
                         }
-                        if (actions[0][0].getValue() == -2)
+                        if (actions[0][0].getValue() == Action.STOP)
                         {
                             if (fIsPTP[1])
                             {
-                                ((Player_PTP)fPlayers[1]).sendSpecialAction(-2);
+                                ((Player_PTP)fPlayers[1]).sendSpecialAction(Action.STOP);
                             }
                             stateOfPlayer[0] = "end";
                         }
-                        if (actions[0][0].getValue() == -1)
+                        if (actions[0][0].getValue() == Action.RESIGN)
                         {
                             if (fIsPTP[1])
                             {
-                                ((Player_PTP)fPlayers[1]).sendSpecialAction(-1);
+                                ((Player_PTP)fPlayers[1]).sendSpecialAction(Action.RESIGN);
                             }
                             stateOfPlayer[0] = "end";
                         }
@@ -489,8 +489,8 @@ namespace PojeClient
                     if (fIsPTP[1])
                     {
                         if (boards[0].getChainCount() == 0) {
-                            if ( actions[0][0].getValue() == -1 && !fIsUser[0]){ //時間切れ
-                                ((Player_PTP)fPlayers[1]).sendSpecialAction(-1);
+                            if ( actions[0][0].getValue() == Action.RESIGN && !fIsUser[0]){ //時間切れ
+                                ((Player_PTP)fPlayers[1]).sendSpecialAction(Action.RESIGN);
                                 stateOfPlayer[0] = "end";
                             }
                             else if (actions[0][0].getValue() >= 0) {  // 中止(-2)は送信済み
@@ -503,9 +503,9 @@ namespace PojeClient
 
                         actions[1][0] = ((Player_PTP)fPlayers[1]).waitUntilOpponentAction(actions[1][0]);
                         if ( actions[1][0] != null ) {
-                            if ( actions[1][0].getValue() == -2 ) 
+                            if ( actions[1][0].getValue() == Action.STOP ) 
                                 stateOfPlayer[1] = "end";
-                            if ( actions[1][0].getValue() == -1 ) 
+                            if ( actions[1][0].getValue() == Action.RESIGN ) 
                                 stateOfPlayer[1] = "end";
                         }
                     }
@@ -513,7 +513,7 @@ namespace PojeClient
                     {
                         for (int i = 0; i < 2; i++)
                         {
-                            if (boards[i].getChainCount() == 0 && actions[i][0].getValue() == -1)
+                            if (boards[i].getChainCount() == 0 && actions[i][0].getValue() == Action.RESIGN)
                             {
                                 stateOfPlayer[i] = "end";
                             }
@@ -549,11 +549,11 @@ namespace PojeClient
                     {
                         if (boards[i].getChainCount() == 0)
                         {
-                            if (actions[i][0].getValue() == -2)
+                            if (actions[i][0].getValue() == Action.STOP)
                             {
                                 stateOfPlayer[i] = "end";
                             }
-                            if (actions[i][0].getValue() == -1)
+                            if (actions[i][0].getValue() == Action.RESIGN)
                             {
                                 stateOfPlayer[i] = "end";
                             }
@@ -563,7 +563,7 @@ namespace PojeClient
 
                 if (stateOfPlayer[0].Equals("end") || stateOfPlayer[1].Equals("end"))
                 {
-                    int resultValue = 0;
+                    int resultValue = RESULT_DRAW;
                     if (!stateOfPlayer[0].Equals("end"))
                         resultValue = RESULT_WIN1; //set to 1
                     if (!stateOfPlayer[1].Equals("end"))
@@ -613,7 +613,7 @@ namespace PojeClient
                             sleepRest = 0;
                         }
                         Application.DoEvents();
-                        if (fOwnerForm.getPushedKey() == 10 || fOwnerForm.getPushedKey() == -2)
+                        if (fOwnerForm.getPushedKey() == 10 || fOwnerForm.getPushedKey() == Action.STOP)
                             sleepRest = 0;
                     }
                 }

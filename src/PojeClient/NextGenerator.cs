@@ -18,7 +18,7 @@ namespace PojeClient
             bool isAllColorsAreSame = true;
             for (int i = 0; i < numberOfStones; i++)
             {
-                firstSet[i] = fRand.Next(4) + 1;
+                firstSet[i] = fRand.Next(Settings.NumColor) + 1;
                 if (firstSet[i] != firstSet[0])
                     isAllColorsAreSame = false;
             }
@@ -26,7 +26,7 @@ namespace PojeClient
             if (isAllColorsAreSame)
             {
                 int whichOneIsNotFirstColor = fRand.Next(numberOfStones);
-                firstSet[whichOneIsNotFirstColor] = firstSet[0] % 4 + 1;
+                firstSet[whichOneIsNotFirstColor] = firstSet[0] % Settings.NumColor + 1;
             }
 
             return firstSet;
@@ -37,7 +37,7 @@ namespace PojeClient
             int[] result = new int[2];
             int count = 0;
 
-            for (int color = 1; color <= 4; color++)
+            for (int color = 1; color <= Settings.NumColor; color++)
             {
                 bool isNotUsed = false;
                 for (int i = 0; i < lastColors.Length; i++)
@@ -55,7 +55,7 @@ namespace PojeClient
             }
             for (int i = count; i < 2; i++)
             {
-                result[i] = fRand.Next(4) + 1;
+                result[i] = fRand.Next(Settings.NumColor) + 1;
             }
             return result;
         }

@@ -42,17 +42,17 @@ namespace PojeClient
                 if (next1[i * 2] > 0)
                     fMoves[turn + i] = "B[__" + next1[i * 2] + next1[i * 2 + 1] + "]W[__" + next2[i * 2] + next2[i * 2 + 1] + "]";
             }
-            if (resultValue == 0) fResult = "RE[Draw]";
-            if (resultValue == 1) fResult = "RE[Player1win]";
-            if (resultValue == 2) fResult = "RE[Player2win]";
-            if (resultValue == 3) fResult = "RE[Stopped]";
+            if (resultValue == GameManager.RESULT_DRAW) fResult = "RE[Draw]";
+            if (resultValue == GameManager.RESULT_WIN1) fResult = "RE[Player1win]";
+            if (resultValue == GameManager.RESULT_WIN2) fResult = "RE[Player2win]";
+            if (resultValue == GameManager.RESULT_STOPPED) fResult = "RE[Stopped]";
         }
         public void saveToFile()
         {
             using (var sw = new StreamWriter(fFileName))
             {
                 sw.WriteLine("(;FF[4]CA[UTF-8]GM[-1]SZ[" + Settings.BoardWidth + "x" + Settings.BoardHeight + "]TM[" + fLimitTime + "]");
-                sw.WriteLine("RU[c=" + 4 + ",v=" + 4 + ",x=" + 3 + ",default]");
+                sw.WriteLine("RU[c=" + Settings.NumColor + ",v=" + Settings.NumVanish + ",x=3,default]");
                 sw.WriteLine("PB[" + fPlayerName1 + "]PW[" + fPlayerName2 + "]" + fResult + ";");
                 for (var i = 1; i < fMoves.Length; i++)
                     if (!fMoves[i].Equals(""))
