@@ -217,8 +217,7 @@ namespace PojeClient
 		public static int getRestCount(Board board)
 		{
 			int result = 0;
-			for (
-		int i = 1; i <= Settings.BoardWidth; ++i) {
+			for (int i = 1; i <= Settings.BoardWidth; ++i) {
 				result += Settings.BoardHeight - board.getHeight(i);
 			}
 			return result;

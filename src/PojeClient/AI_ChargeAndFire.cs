@@ -37,7 +37,6 @@ namespace PojeClient
 
             State state = (State)currentState;
             Board board = state.getBoard(fMyIndex);
-            Board enemy = state.getBoard(1 - fMyIndex);
 
 
             List<Action> possibleActions = board.createPossibleActions();

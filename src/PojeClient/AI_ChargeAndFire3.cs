@@ -96,7 +96,6 @@ namespace PojeClient
                 }
                 else
                 {
-                    AITools.calcConnectCount(board, act);
                     AITool_Result nextResult = AITools.calcBestAttackAction(totalGain.NextBoard, totalGain.NextBoard.createPossibleActions(), 2);
                     score = fRand.Next(100) + 70 * AITools.calcConnectCount(board, act) + 200 * nextResult.Gain;
 

@@ -36,7 +36,6 @@ namespace PojeClient
         {
             State tCurrentState = (State)currentState;
             Board currentBoard = tCurrentState.getBoard(fMyIndex);
-            Board otherBoard = tCurrentState.getBoard(1 - fMyIndex);
 
             List<Action> legalActions = currentBoard.createPossibleActions();
 

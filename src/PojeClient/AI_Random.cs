@@ -31,7 +31,6 @@ namespace PojeClient
 		{
 			State state = (State)currentState;
 			Board myBoard = state.getBoard(fMyIndex);
-			Board enemyBoard = state.getBoard(1 - fMyIndex);
 			List<Action> actions = myBoard.createPossibleActions();
 			// リストからランダムに落とす！
 			fAnswerBox[0] = actions[fRand.Next(actions.Count)];

@@ -1,4 +1,3 @@
-using PojeClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -159,7 +158,7 @@ namespace PojeClient
             fActionScore = new int[fPossibleActions.Count];
             for (int i = 0; i < fPossibleActions.Count; i++)
             {
-                th[i] = new Thread(new ParameterizedThreadStart(this.calcScore));
+                th[i] = new Thread(calcScore);
                 th[i].Start(i);
             }
 

@@ -1,4 +1,3 @@
-using PojeClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;

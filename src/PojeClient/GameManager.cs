@@ -497,7 +497,7 @@ namespace PojeClient
                                 if (!actions[0][0].isLegal()) {
                                     actions[0][0] = boards[0].getPossibleActions()[0];
                                 }
-                            ((Player_PTP)fPlayers[1]).sendAction(actions[0][0]);
+                                ((Player_PTP)fPlayers[1]).sendAction(actions[0][0]);
                             }
                         }
 
@@ -596,7 +596,7 @@ namespace PojeClient
                     }
                 }
 
-                if ( playType == PLAYTYPE_REPLAY && isInReplay != false) {
+                if ( playType == PLAYTYPE_REPLAY && isInReplay) {
                     int sleepRest = Settings.TOTALWAIT * Settings.SLEEPAFTER_DRAWACTION + Settings.REPLAYWAIT;
                     if ( Settings.TOTALWAIT == 0 ) 
                         sleepRest = 0;

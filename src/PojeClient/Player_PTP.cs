@@ -115,7 +115,7 @@ namespace PojeClient
 
         public void waitGameOver()
         {
-            String result = waitFor("gameover");
+            waitFor("gameover");
             respond("");
         }
 

@@ -94,7 +94,7 @@ namespace PojeClient
             fFileName = fileName;
             string allLines = "";
             // 全行取得する
-            using (System.IO.StreamReader sr = new System.IO.StreamReader(fileName))
+            using (StreamReader sr = new StreamReader(fileName))
             {
                 string line;
                 while ((line = sr.ReadLine()) != null)

@@ -20,13 +20,11 @@ namespace PojeClient.Properties
 		{
 			get
 			{
-				bool flag = Resources.resourceMan == null;
-				if (flag)
+				if (resourceMan == null)
 				{
-					ResourceManager resourceManager = new ResourceManager("PojeClient.Properties.Resources", typeof(Resources).Assembly);
-					Resources.resourceMan = resourceManager;
+					resourceMan = new ResourceManager("PojeClient.Properties.Resources", typeof(Resources).Assembly);
 				}
-				return Resources.resourceMan;
+				return resourceMan;
 			}
 		}
 
@@ -35,11 +33,11 @@ namespace PojeClient.Properties
 		{
 			get
 			{
-				return Resources.resourceCulture;
+				return resourceCulture;
 			}
 			set
 			{
-				Resources.resourceCulture = value;
+				resourceCulture = value;
 			}
 		}
 	}
