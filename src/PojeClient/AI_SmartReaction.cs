@@ -248,9 +248,9 @@ namespace PojeClient
                     //４手目以降は想定不可能なので、次エリアの５つの投下を読んで、集め売ることで発火できる石が最も多かったものを選択
                     bool noVanish = true;
 
-                    for (int lastStoneIndex = 1; lastStoneIndex <= Settings.NumColor; lastStoneIndex++)
+                    for (int color = 1; color <= Settings.NumColor; color++)
                     {
-                        status3.setNextColor(lastStoneIndex, 0);
+                        status3.setNextColor(color, 0);
                         List<Action> possibleActions4 = status3.createPossibleActions();
                         foreach (Action fourthAct in possibleActions4)
                         {
