@@ -203,7 +203,7 @@ namespace PojeClient
 
 			//各列の高さに応じて減点。
 
-			for (int x = 1; x < Settings.BoardWidth; x++) {
+			for (int x = 1; x <= Settings.BoardWidth; x++) {
 				result -= (srcBoard.getHeight(x) + 4) * (srcBoard.getHeight(x) + 4) / 10;
 			}
 

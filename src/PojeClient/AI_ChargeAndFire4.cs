@@ -146,7 +146,7 @@ namespace PojeClient
                     if (bestAttack.Gain > potential)
                         potential = bestAttack.Gain;
                 }
-                score = fRand.Next(100) + 70 * AITools.evalBoard(boardTmp) + 200 * potential;
+                lock (fRand) score = fRand.Next(100) + 70 * AITools.evalBoard(boardTmp) + 200 * potential;
                 fSummary[(int)actionIndex] = "potential = " + potential;
             }
             fActionScore[(int)actionIndex] = score;

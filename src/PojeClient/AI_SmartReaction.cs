@@ -282,7 +282,8 @@ namespace PojeClient
                     {
                         int connectScore2 = AITools.evalBoard(status3);
 
-                        int testRes = MARGIN_NOVANISH + fRand.Next(100) + connectScore2 * 10;
+                        int testRes;
+                        lock (fRand) testRes = MARGIN_NOVANISH + fRand.Next(100) + connectScore2 * 10;
                         if (best < testRes)
                         {
                             fSummary[(int)actionIndex] = "No vanish connectScore = " + connectScore2;
@@ -324,7 +325,8 @@ namespace PojeClient
             {
                 if (result1.Gain > 6)
                 {
-                    int testRes = MARGIN_NORMALPOTENTIAL + fRand.Next(150) + result1.Gain * 100 + result2.Gain * 125;
+                    int testRes;
+                    lock (fRand) testRes = MARGIN_NORMALPOTENTIAL + fRand.Next(150) + result1.Gain * 100 + result2.Gain * 125;
                     if (currentBest < testRes)
                     {
                         fSummary[actionIndex] = "Tiger Fox = " + result1.Gain + ", potential keep = " + result2.Gain;
@@ -333,7 +335,8 @@ namespace PojeClient
                 }
                 else
                 {
-                    int testRes = MARGIN_NORMALPOTENTIAL_CLEANING + fRand.Next(150) + result2.Gain * 95;
+                    int testRes;
+                    lock (fRand) testRes = MARGIN_NORMALPOTENTIAL_CLEANING + fRand.Next(150) + result2.Gain * 95;
                     if (currentBest < testRes)
                     {
                         fSummary[actionIndex] = "Cleaning = " + result1.Gain + ", potential keep = " + result2.Gain;
@@ -402,7 +405,8 @@ namespace PojeClient
                     (fHisAttackTurn2 > 4 && turn1 >= 3) || //相手の2回目の攻撃に間に合わない
                     (fHisAttackTurn3 > 4 && turn1 == 4)))  //相手の3回目の攻撃に間に合わない   
                 {
-                    int testRes = MARGIN_ATTACKED + fRand.Next(150) + result1.Gain * 100;
+                    int testRes;
+                    lock (fRand) testRes = MARGIN_ATTACKED + fRand.Next(150) + result1.Gain * 100;
                     if (currentBest < testRes)
                     {
                         fSummary[actionIndex] = "Attacked, may be too late, potential = " + result1.Gain;

@@ -91,7 +91,7 @@ namespace PojeClient
                     //攻勢に出る場合は、潜在的な損害も含めて評価する
                     if (!aresult.IsVanish)
                     {
-                        score = AITools.calcBestAttackAction(aresult.NextBoard, aresult.NextBoard.createPossibleActions(), 2).Gain * 100;
+                        score += AITools.calcBestAttackAction(aresult.NextBoard, aresult.NextBoard.createPossibleActions(), 2).Gain * 100;
                     }
 
                     score += fRand.Next(10);

@@ -45,7 +45,7 @@ namespace PojeClient
 		
 		public static void drawChainNumber(Graphics g, int x, int y, int color, int chain)
 		{
-			int index = color / 2;
+			int index = chain / 2;
 			if(index >= chainFonts.Length) index = chainFonts.Length-1;
 			Font font = chainFonts[index];
 			Brush brush = colorBrushes[color];

@@ -234,7 +234,8 @@ namespace PojeClient
         }
 
         private void mm_Setting_Click(object sender, EventArgs e) {
-            new Form_ChangeSettings().ShowDialog();
+            using (Form_ChangeSettings form = new Form_ChangeSettings())
+                form.ShowDialog();
             mm_startAsServer.Enabled = Settings.enableStartAsServer && (!fIsGameRunning);
         }
 

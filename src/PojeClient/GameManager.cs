@@ -110,6 +110,7 @@ namespace PojeClient
             {
                 if (!((Player_PTP)fPlayers[1]).connect()) return RESULT_STOPPED;
                 firstColors = ((Player_PTP)fPlayers[1]).waitUntilGetFirstStones(SGFManager.safeName(fPlayers[0].getName()));
+                if (firstColors.Length == 0) return RESULT_STOPPED;
                 fOwnerForm.setOpponentName(((Player_PTP)fPlayers[1]).getOpponentName());
             }
             else

@@ -52,6 +52,7 @@ namespace PojeClient
             }
             catch
             {
+                fSocket.Close();
                 MessageBox.Show("Connection Failure");
                 return false;
             }
@@ -77,7 +78,8 @@ namespace PojeClient
 
             string limitTime = waitFor("limitTime");
             respond("");
-            Settings.LimitTime = Int32.Parse(limitTime);
+            if (limitTime.Length > 0)     // 閉じられたときは空
+                Settings.LimitTime = Int32.Parse(limitTime);
             Logger.netlog("Seconds per a move = " + limitTime);
 
             string firstColors = waitFor("firstColor");
@@ -98,6 +100,8 @@ namespace PojeClient
             respond("");
 
             int[] colors = new int[2];
+            if (nextColors.Length == 0)
+                return colors;
             for (int i = 0; i < 2; i++)
             {
                 colors[i] = Int32.Parse(nextColors.Substring(i, 1));
@@ -138,6 +142,8 @@ namespace PojeClient
             String nextMove = waitFor("play");
             respond("");
 
+            if (nextMove.Length == 0)
+                return defaultAction;
             if (nextMove.Substring(0, 2).Equals("__"))
             {
                 Logger.netlog("Opponent no move (chain)");
@@ -172,6 +178,8 @@ namespace PojeClient
                 fSocket.Close();
                 Logger.log("Connection closed");
             }
+            else
+                fSocket.Close();
         }
 
         private string waitFor(string command)

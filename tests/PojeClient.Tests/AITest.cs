@@ -77,5 +77,18 @@ namespace PojeClient.Tests
             AITool_Result result = AITools.calcTotalGain(board, fire, false);
             Assert.Equal(2, result.Chain);
         }
+
+        [Fact]
+        public void evalBoardMarksEveryColumnDownForItsHeight()
+        {
+            // 左端の列と右端の列に同じ石を積んだ盤面は同じ評価になる
+            Board left = new Board();
+            Board right = new Board();
+            left.initialize(new int[] { 1, 2, 3, 4, 1, 2 });
+            right.initialize(new int[] { 1, 2, 3, 4, 1, 2 });
+            stack(left, 1, 1, 2, 3);
+            stack(right, Settings.BoardWidth, 1, 2, 3);
+            Assert.Equal(AITools.evalBoard(left), AITools.evalBoard(right));
+        }
     }
 }

@@ -34,6 +34,23 @@ namespace PojeClient.Tests
             return true;
         }
 
+        // 連鎖数を描いた字の高さ
+        static int chainNumberHeight(int chain)
+        {
+            Bitmap picture = new Bitmap(25 * 8, 25 * 20);
+            using (Graphics g = Graphics.FromImage(picture))
+                DrawTools.drawChainNumber(g, 3, 6, 1, chain);
+            int top = -1, bottom = -1;
+            for (int y = 0; y < picture.Height; y++)
+                for (int x = 0; x < picture.Width; x++)
+                    if (picture.GetPixel(x, y).A > 0)
+                    {
+                        if (top < 0) top = y;
+                        bottom = y;
+                    }
+            return bottom - top;
+        }
+
         [Fact]
         public void startFillsBothPlayerListsAndPreselectsAI_CF2()
         {
@@ -81,6 +98,7 @@ namespace PojeClient.Tests
                         Color expected = (stone > 0) ? ((SolidBrush)DrawTools.colorBrushes[stone]).Color : Color.Black;
                         Assert.Equal(expected.ToArgb(), c.ToArgb());
                     }
+                Assert.True(chainNumberHeight(11) > chainNumberHeight(1), "a longer chain is drawn in a larger font");
 
                 // お邪魔の予告が残ったまま終わったことにする
                 GameManager manager = TestUtil.field<GameManager>(form, "fGameManager");

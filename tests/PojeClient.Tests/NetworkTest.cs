@@ -209,5 +209,52 @@ namespace PojeClient.Tests
                 TestUtil.closeMainForm(form);
             }
         }
+
+        [Fact]
+        public void closingTheWindowWhileANetworkGameWaitsStopsItWithNoResult()
+        {
+            Form_main form = TestUtil.openMainForm();
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 19996);
+            List<TcpClient> connections = new List<TcpClient>();
+            try
+            {
+                Settings.ConnectionPort = 19996;
+                listener.Start();
+                TestUtil.field<ComboBox>(form, "comboBox_player1").SelectedIndex = 3;    // AI_Random
+                TestUtil.field<ComboBox>(form, "comboBox_player2").SelectedIndex = 0;    // Network Opponent
+                string[][] games = {
+                    new string[] { "name" },      // 始まる前に閉じる
+                    new string[] { "name", "opponent net", "limitTime 10", "firstColor 123412", "status ready ready", "genmove" } };  // 相手の手を待つ間に閉じる
+                List<Exception> errors = new List<Exception>();
+                new Thread(() => TestUtil.catchInto(errors, () =>
+                {
+                    foreach (string[] commands in games)
+                    {
+                        TcpClient c = listener.AcceptTcpClient();
+                        connections.Add(c);
+                        StreamReader reader = new StreamReader(c.GetStream());
+                        StreamWriter writer = new StreamWriter(c.GetStream());
+                        foreach (string command in commands)
+                            ask(writer, reader, command);
+                        Signal.FormClosed = true;
+                    }
+                })).Start();
+                for (int game = 0; game < games.Length; game++)
+                {
+                    Signal.FormClosed = false;
+                    TestUtil.call(form, "mm_Start_Click", null, null);
+                    Assert.True(Signal.FormClosed);
+                }
+                Assert.Empty(errors);
+                Assert.DoesNotContain("win", TestUtil.field<TextBox>(form, "textBox_mainLog").Text);
+            }
+            finally
+            {
+                listener.Stop();
+                foreach (TcpClient c in connections)
+                    c.Close();
+                TestUtil.closeMainForm(form);
+            }
+        }
     }
 }
